@@ -1,0 +1,14 @@
+using System;
+using Soldatix.Framework.Security.BLL.Proc;
+using Soldatix.Framework.Security.DAL.Orm;
+
+namespace Soldatix.Framework.Security.BLL.Model
+{
+	/// <summary>
+	/// Business-layer name for the application record; it adds nothing to the DTO.
+	/// </summary>
+	[Serializable]
+	public class TFrameAppModel:TFrameAppDto
+	{
+	}
+}
