@@ -20,7 +20,7 @@ namespace Soldatix.Framework.Security {
             // The checks run in the base constructor, so fields a subclass sets in its own
             // constructor are not yet set here; _needAuthorization and _resource must be set by
             // field initialisers or they stay false and null.
-            if (Constants.ProcNeedAuthorization) {
+            if (ConfigHelper.ProcNeedAuthorization) {
                 //验证有没有经过认证，实际上就是有没有登录
                 if (!authenticate()) {
                     // A failed login check stops construction, so no business object exists for a

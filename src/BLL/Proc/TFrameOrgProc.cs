@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Soldatix.Framework.DataAccess.DB;
 using Soldatix.Framework.AppException;
-using Soldatix.Framework.Public;
 using Soldatix.Framework.Base;
 using Soldatix.Framework.Security.DAL.Dao;
 using Soldatix.Framework.Security.BLL.Model;

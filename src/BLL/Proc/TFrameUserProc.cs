@@ -4,7 +4,6 @@ using System.Collections;
 
 
 using Soldatix.Framework.Base;
-using Soldatix.Framework.Exception;
 using Soldatix.Framework.AppException;
 using Soldatix.Framework.DataAccess.DB;
 using Soldatix.Framework.Constants;

@@ -5,7 +5,6 @@ using Soldatix.Framework.Security.DAL.Orm;
 using Soldatix.Framework.DataAccess.DB;
 using System.Data.OleDb;
 using Soldatix.Framework.AppException;
-using Soldatix.Framework.Constants.Msgs;
 using Soldatix.Framework.Constants.Enums;
 using Soldatix.Framework.Security.BLL.Model;
 

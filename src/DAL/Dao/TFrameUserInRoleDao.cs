@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using Soldatix.Framework.Base.Orm;
 using System.Data.OleDb;
 
 using Soldatix.Framework.DataAccess.DB;
-using Soldatix.Framework.Exception.Log;
 using Soldatix.Framework.AppException;
 using Soldatix.Framework.Base;
-using Soldatix.Framework.Base.Dto;
 using Soldatix.Framework.Security.BLL.Model;
 using Soldatix.Framework.Security.DAL.Orm;
 using Soldatix.Framework.Security.Helper;

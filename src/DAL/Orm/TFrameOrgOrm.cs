@@ -1,10 +1,8 @@
 using System;
 
 using Soldatix.Framework.AppException;
-using Soldatix.Framework.Base.Orm;
 using Soldatix.Framework.Constants;
 using Soldatix.Framework.Util;
-using Soldatix.Framework.Exception.Log;
 using Soldatix.Framework.DataAccess;
 using Soldatix.Framework.DataAccess.DB;
 using Soldatix.Framework.Base;

@@ -64,8 +64,8 @@ namespace Soldatix.Framework.Security.DAL.Orm
             dto.R_RECORD_CREATE_USER = GetValue("R_RECORD_CREATE_USER") as string;
             dto.R_RECORD_UPDATE_DATE = (GetValue("R_RECORD_UPDATE_DATE") == null) ? new DateTime() : (DateTime)GetValue("R_RECORD_UPDATE_DATE");
             dto.R_RECORD_UPDATE_USER = GetValue("R_RECORD_UPDATE_USER") as string;
-            // Marked UNCHANGED because the values now match what was read.
-            dto.EditFlag = Soldatix.Framework.Constants.Enums.EditFlag.UNCHANGED;
+            // Marked Unchanged because the values now match what was read.
+            dto.EditFlag = Soldatix.Framework.Constants.Enums.EditFlag.Unchanged;
             return dto;
         }
         /// <summary>
