@@ -94,7 +94,7 @@ namespace Soldatix.Framework.Security.UIMenu
             rs.ResourceID = "TopMenu";
             rs.ResourceName = "根菜单";
             _menu = getMenu(rs, appID);
-            _cache.Add(_cacheItemName, _menu);
+            _cache.Add(appID + "-AppIMenuInCacheName", _menu);
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace Soldatix.Framework.Security.UIMenu
                 return null;
 
             List<IMenu> list = new List<IMenu>();
-            AuthorizationProvider auth = new AuthorizationProvider();
+            AuthorizationProvider auth = new AuthorizationProvider(appID);
             foreach (IMenu child in parent.Children)
             {
                 if (auth.Authorize(_principal, child.ID, appID))

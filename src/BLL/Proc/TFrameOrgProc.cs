@@ -100,6 +100,7 @@ namespace Soldatix.Framework.Security.BLL.Proc {
             if (_model == null)
                 return false;
             try {
+                CreateId();
                 TFrameOrgDao dao = new TFrameOrgDao();
                 dao.Trans = trans;
                 dao.InsertItem(_model.CreateOrm());
@@ -155,8 +156,8 @@ namespace Soldatix.Framework.Security.BLL.Proc {
                 List<CndModel> cnds = new List<CndModel>();
                 cnds.Add(new CndModel("AppID", "=", null, _model.AppID));
                 cnds.Add(new CndModel("OrgID", "=", null, _model.OrgID));
-                // Staff are found through the user table's own OrgID column for the same app.
-                List<TFrameUserModel> users = new TFrameUserProc().GetList(cnds);
+                // Staff are the department's rows in T_FRAME_USERINORG for the same app.
+                List<TFrameUserInOrgModel> users = new TFrameUserInOrgProc().GetList(cnds);
                 if (users != null && users.Count > 0) {
                     genException("该部门存在人员，请先删除部门中的人员！");
                 }
