@@ -50,7 +50,7 @@ namespace System.Data.OleDb
     }
 
     /// <summary>A transaction on one connection.</summary>
-    public sealed class OleDbTransaction : IDisposable
+    public sealed class OleDbTransaction
     {
         internal readonly SqliteTransaction Inner;
 
@@ -68,11 +68,6 @@ namespace System.Data.OleDb
         {
             Inner.Rollback();
         }
-
-        public void Dispose()
-        {
-            Inner.Dispose();
-        }
     }
 
     /// <summary>The positional parameters of a command, in the order of its "?" markers.</summary>
@@ -88,7 +83,7 @@ namespace System.Data.OleDb
     }
 
     /// <summary>A statement, run through a SqliteCommand.</summary>
-    public sealed class OleDbCommand : IDisposable
+    public sealed class OleDbCommand
     {
         private readonly SqliteCommand _inner;
         private readonly string _text;
@@ -102,7 +97,6 @@ namespace System.Data.OleDb
 
         public CommandType CommandType
         {
-            get { return _inner.CommandType; }
             set { _inner.CommandType = value; }
         }
 
@@ -124,11 +118,6 @@ namespace System.Data.OleDb
         {
             bind();
             return _inner.ExecuteScalar();
-        }
-
-        public void Dispose()
-        {
-            _inner.Dispose();
         }
 
         /// <summary>

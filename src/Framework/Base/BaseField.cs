@@ -15,13 +15,13 @@ namespace Soldatix.Framework.Base
             NeedUpdate = needUpdate;
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
 
         public bool NeedUpdate { get; set; }
     }
 
     /// <summary>
-    /// 映射到表列的字段：值的类型、是否主键及OLE DB类型；新字段需要更新
+    /// 映射到表列的字段：值的类型及是否主键；新字段需要更新。OLE DB类型由参数值决定，不另保存
     /// </summary>
     [Serializable]
     public class OleDbField : BaseField
@@ -31,13 +31,10 @@ namespace Soldatix.Framework.Base
         {
             Type = type;
             IsKey = isKey;
-            OleDbType = oleDbType;
         }
 
         public Type Type { get; }
 
         public bool IsKey { get; }
-
-        public OleDbType OleDbType { get; }
     }
 }

@@ -21,12 +21,12 @@ namespace Soldatix.Framework.Base
         {
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
 
-        public string LinkChar { get; set; }
+        public string LinkChar { get; }
 
         public string ParName { get; set; }
 
-        public object Value { get; set; }
+        public object Value { get; }
     }
 }
