@@ -124,16 +124,16 @@ namespace Soldatix.Framework.Security.Tests
         [Fact]
         public void OnlineWindow_UnusedTokenExpires_EachUseRestartsTheWindow()
         {
-            // ShortApp's window is 0.6 s.
+            // ShortApp's window is 1 s.
             FlowBox.SetFlowBox(new FlowBox("ShortApp", null, "test-client"));
             AuthenticationProvider provider = new AuthenticationProvider();
             string token = TestDb.SignIn();
 
-            Thread.Sleep(300);
+            Thread.Sleep(500);
             Assert.True(provider.Authenticate(token));
-            Thread.Sleep(300);
+            Thread.Sleep(500);
             Assert.True(provider.Authenticate(token));
-            Thread.Sleep(1000);
+            Thread.Sleep(1500);
             Assert.False(provider.Authenticate(token));
             Assert.False(TokenPool.Has(token));
         }
