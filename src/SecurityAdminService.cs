@@ -52,8 +52,9 @@ namespace Soldatix.Framework.Security
             // freshly loaded entry.
             authP.ReloadResource(resource);
 
-            // The result is looked up in Resources by the name given, and is null if no entry has
-            // that key or it is not a Resource.
+            // The result is looked up in Resources by the name given, and is null if there is no
+            // table yet, no entry has that key or it is not a Resource.
+            if (authP.appResources == null) return null;
             return authP.appResources.Resources[resource] as Resource;
         }
 
@@ -68,6 +69,7 @@ namespace Soldatix.Framework.Security
 
             authP.ReloadResource(resource);
 
+            if (authP.appResources == null) return null;
             return authP.appResources.Resources[resource] as Resource;
         }
 

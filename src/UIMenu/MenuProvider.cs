@@ -235,7 +235,7 @@ namespace Soldatix.Framework.Security.UIMenu
             foreach (IMenu child in parent.Children)
             {
                 if (auth.Authorize(_principal, child.ID, appID))
-                    list.Add(GetAuthorizedMenu(child, GetAuthorizedChildren(child, appID)));
+                    list.Add(GetAuthorizedMenu(child, GetAuthorizedChildren(child, appID), appID));
             }
 
             if (list.Count == 0)

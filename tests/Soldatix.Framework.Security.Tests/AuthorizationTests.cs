@@ -85,6 +85,8 @@ namespace Soldatix.Framework.Security.Tests
         {
             string token = TestDb.SignIn();
             Assert.Null(_admin.GetAppResources());
+            Assert.Null(_admin.ReloadResource("res.role"));
+            Assert.Null(_admin.ReloadResource("res.other", "OtherApp"));
             SecurityHelper.Authorize(token, "res.role");
             SecurityHelper.Authorize(token, "res.none");
             Hashtable resources = _admin.GetAppResources();

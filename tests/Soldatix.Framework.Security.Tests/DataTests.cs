@@ -210,9 +210,15 @@ namespace Soldatix.Framework.Security.Tests
         {
             ITrans trans = DAHelper.GetOleDbTrans();
             new TFrameAppProc(new TFrameAppModel { AppID = "Kept" }).AddModel(trans);
+            TFrameOrgModel first = new TFrameOrgModel { AppID = "Kept", OrgName = "first", OrgParent = "TopOrgParentID" };
+            TFrameOrgModel second = new TFrameOrgModel { AppID = "Kept", OrgName = "second", OrgParent = "TopOrgParentID" };
+            new TFrameOrgProc(first).AddModel(trans);
+            new TFrameOrgProc(second).AddModel(trans);
             new TFrameUserProc(new TFrameUserModel { UserID = "dave", UserName = "David", IsValid = true }).ModifyModel(trans);
             trans.Commit();
             Assert.NotNull(new TFrameAppProc(new TFrameAppModel { AppID = "Kept" }).GetModel());
+            Assert.Equal(new[] { "0001", "0002" }, new[] { first.OrgID, second.OrgID });
+            Assert.Equal(2, new TFrameOrgProc().GetList(where("AppID", "Kept")).Count);
             Assert.Equal("David", new TFrameUserProc(new TFrameUserModel { UserID = "dave" }).GetModel().UserName);
 
             trans = DAHelper.GetOleDbTrans();

@@ -53,9 +53,14 @@ namespace Soldatix.Framework.Security.Tests
             TestDb.AddResource("OtherApp", "m1", ResourceType.Menu, "TopMenu", 1);
             TestDb.AddResource("OtherApp", "o2", ResourceType.Menu, "TopMenu", 2);
             TestDb.Grant("OtherApp", "o2", "admin", AuthType.Role);
+            // Below the first level too, OtherApp's grants decide: TestApp grants m1a, OtherApp o2a.
+            TestDb.AddResource("OtherApp", "o2a", ResourceType.Menu, "o2", 1);
+            TestDb.AddResource("OtherApp", "m1a", ResourceType.Menu, "o2", 2);
+            TestDb.Grant("OtherApp", "o2a", "admin", AuthType.Role);
 
             IMenu menu = new MenuProvider(token, "OtherApp").GetAuthorizedMenu("OtherApp");
             Assert.Equal(new[] { "o2" }, ids(menu));
+            Assert.Equal(new[] { "o2a" }, ids(menu.FindInChildren("o2")));
             Assert.Equal(new[] { "m2", "m1" }, ids(MenuHelper.GetAuthorizedMenu(token)));
         }
 

@@ -100,7 +100,7 @@ namespace Soldatix.Framework.Security.BLL.Proc {
             if (_model == null)
                 return false;
             try {
-                CreateId();
+                CreateId(trans);
                 TFrameOrgDao dao = new TFrameOrgDao();
                 dao.Trans = trans;
                 dao.InsertItem(_model.CreateOrm());
@@ -200,12 +200,13 @@ namespace Soldatix.Framework.Security.BLL.Proc {
 
         /// <summary>
         /// Next ID is the highest OrgID in the app plus one, four digits wide: "0041" gives "0042",
-        /// and no rows gives "0001". Any failure leaves OrgID unchanged.
+        /// and no rows gives "0001". Any failure leaves OrgID unchanged. With a transaction, the
+        /// rows it has added count too.
         /// </summary>
-        private void CreateId() {
+        private void CreateId(ITrans trans) {
             try {
                 string sql = "SELECT MAX(OrgID) FROM T_Frame_Org where AppID = ?";
-                IOleDbAccess dao = DAHelper.GetOleDbAccess();
+                IOleDbAccess dao = trans != null ? trans : DAHelper.GetOleDbAccess();
                 OleDbItem cmd = new OleDbItem();
                 cmd.Type = System.Data.CommandType.Text;
                 cmd.Text = sql;
