@@ -152,10 +152,12 @@ namespace Soldatix.Framework.Security
         internal bool Authorize(ITelePrincipal principal, string resource, string appID)
         {
             #region 参数检查
-            // Same flow as the two-argument overload, but a missing table or resource is loaded
-            // for the given application id.
+            // Same flow as the two-argument overload, but on the given application's resource
+            // table, so another application's cached grants never decide.
             if (principal == null || resource == null)
                 return false;
+            if (appID != _appid)
+                return new AuthorizationProvider(appID).Authorize(principal, resource, appID);
             #endregion
 
             #region 初始化应用程序资源对象

@@ -231,7 +231,7 @@ namespace Soldatix.Framework.Security.UIMenu
                 return null;
 
             List<IMenu> list = new List<IMenu>();
-            AuthorizationProvider auth = new AuthorizationProvider(appID);
+            AuthorizationProvider auth = new AuthorizationProvider();
             foreach (IMenu child in parent.Children)
             {
                 if (auth.Authorize(_principal, child.ID, appID))

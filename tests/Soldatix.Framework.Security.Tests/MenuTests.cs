@@ -62,6 +62,8 @@ namespace Soldatix.Framework.Security.Tests
             Assert.Equal(new[] { "o2" }, ids(menu));
             Assert.Equal(new[] { "o2a" }, ids(menu.FindInChildren("o2")));
             Assert.Equal(new[] { "m2", "m1" }, ids(MenuHelper.GetAuthorizedMenu(token)));
+            // OtherApp's grant for o2 did not go into TestApp's resource table.
+            Assert.False(SecurityHelper.Authorize(token, "o2"));
         }
 
         [Fact]
