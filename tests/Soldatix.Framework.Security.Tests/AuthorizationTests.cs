@@ -9,7 +9,7 @@ namespace Soldatix.Framework.Security.Tests
 {
     /// <summary>
     /// Authorization, page resources and the admin service's resource, token and page-cache
-    /// functions (J6, J7, J10-J12).
+    /// functions.
     /// </summary>
     public class AuthorizationTests
     {

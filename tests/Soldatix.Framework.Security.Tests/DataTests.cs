@@ -15,7 +15,7 @@ using Xunit;
 namespace Soldatix.Framework.Security.Tests
 {
     /// <summary>
-    /// The data-management procs, transactions and DAOs (J14-J20).
+    /// The data-management procs, transactions and DAOs.
     /// </summary>
     public class DataTests
     {

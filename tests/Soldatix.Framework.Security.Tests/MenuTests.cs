@@ -7,7 +7,7 @@ using Xunit;
 namespace Soldatix.Framework.Security.Tests
 {
     /// <summary>
-    /// The authorized menu and the full menu (J8, J9).
+    /// The authorized menu and the full menu.
     /// </summary>
     public class MenuTests
     {

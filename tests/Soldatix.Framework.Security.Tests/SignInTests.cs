@@ -10,7 +10,7 @@ namespace Soldatix.Framework.Security.Tests
 {
     /// <summary>
     /// Sign-in, token check, sign-off, the placeholder token, the online window and the guard
-    /// every business object runs (J1-J5, J13).
+    /// every business object runs.
     /// </summary>
     public class SignInTests
     {
