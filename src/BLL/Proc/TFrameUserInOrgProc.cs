@@ -72,9 +72,9 @@ namespace Soldatix.Framework.Security.BLL.Proc
 				TFrameUserInOrgDao dao = new TFrameUserInOrgDao();
 				// The model's key columns select the row, and the found values are written back
 				// into the held model.
-				TFrameUserInOrgOrm dto = dao.SelectItem(_model.CreateOrm()) as TFrameUserInOrgOrm;
-				if(dto != null)
-					ret = dto.FetchValue(_model) as TFrameUserInOrgModel;
+				TFrameUserInOrgOrm orm = dao.SelectItem(_model.CreateOrm()) as TFrameUserInOrgOrm;
+				if(orm != null)
+					ret = orm.FetchValue(_model) as TFrameUserInOrgModel;
 			}
 			catch(System.Exception ex)
 			{

@@ -76,9 +76,9 @@ namespace Soldatix.Framework.Security.BLL.Proc
 				TFrameUserInRoleDao dao = new TFrameUserInRoleDao();
 				// The key columns of the held model pick the row; when a row is found its values
 				// are copied into that same model, which is then returned.
-				TFrameUserInRoleOrm dto = dao.SelectItem(_model.CreateOrm()) as TFrameUserInRoleOrm;
-				if(dto != null)
-					ret = dto.FetchValue(_model) as TFrameUserInRoleModel;
+				TFrameUserInRoleOrm orm = dao.SelectItem(_model.CreateOrm()) as TFrameUserInRoleOrm;
+				if(orm != null)
+					ret = orm.FetchValue(_model) as TFrameUserInRoleModel;
 			}
 			catch(System.Exception ex)
 			{

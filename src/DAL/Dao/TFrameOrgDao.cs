@@ -60,8 +60,8 @@ namespace Soldatix.Framework.Security.DAL.Dao
             try
             {
                 list = new List<TFrameOrgModel>();
-                TFrameOrgOrm generalDB = new TFrameOrgOrm();
-                sql.Text = GetSelectStatement(generalDB) + sql.Text;
+                TFrameOrgOrm orm = new TFrameOrgOrm();
+                sql.Text = GetSelectStatement(orm) + sql.Text;
                 using (OleDbDataReader reader = this.OleDbAccess.GetReader(sql))
                 {
                     while (reader.Read())
@@ -69,9 +69,9 @@ namespace Soldatix.Framework.Security.DAL.Dao
                         // One ORM object is reused for every row; each row overwrites all fields
                         // before being copied into a new model.
                         for (int i = 0; i < reader.FieldCount; i++)
-                            generalDB.SetValue(reader.GetName(i), reader.GetValue(i));
+                            orm.SetValue(reader.GetName(i), reader.GetValue(i));
                         TFrameOrgModel model = new TFrameOrgModel();
-                        model = (TFrameOrgModel)generalDB.FetchValue(model);
+                        model = (TFrameOrgModel)orm.FetchValue(model);
                         list.Add(model);
                     }
                     reader.Close();

@@ -59,10 +59,10 @@ namespace Soldatix.Framework.Security.DAL.Dao
             try
             {
                 list = new List<TFrameRoleModel>();
-                TFrameRoleOrm generalDB = new TFrameRoleOrm();
+                TFrameRoleOrm orm = new TFrameRoleOrm();
                 // Text becomes the select for all mapped columns plus the condition, so the item's
                 // own parameters must fit its "?" marks.
-                sql.Text = GetSelectStatement(generalDB) + sql.Text;
+                sql.Text = GetSelectStatement(orm) + sql.Text;
                 using (OleDbDataReader reader = this.OleDbAccess.GetReader(sql))
                 {
                     while (reader.Read())
@@ -70,9 +70,9 @@ namespace Soldatix.Framework.Security.DAL.Dao
                         // One ORM object is reused for every row; each row overwrites all fields
                         // before being copied into a new model.
                         for (int i = 0; i < reader.FieldCount; i++)
-                            generalDB.SetValue(reader.GetName(i), reader.GetValue(i));
+                            orm.SetValue(reader.GetName(i), reader.GetValue(i));
                         TFrameRoleModel model = new TFrameRoleModel();
-                        model = (TFrameRoleModel)generalDB.FetchValue(model);
+                        model = (TFrameRoleModel)orm.FetchValue(model);
                         list.Add(model);
                     }
                     reader.Close();

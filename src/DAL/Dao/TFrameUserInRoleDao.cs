@@ -59,10 +59,10 @@ namespace Soldatix.Framework.Security.DAL.Dao
             {
                 models = new List<TFrameUserInRoleModel>();
 
-                TFrameUserInRoleOrm dto = new TFrameUserInRoleOrm();
+                TFrameUserInRoleOrm orm = new TFrameUserInRoleOrm();
                 // The select statement is prefixed to the text, so the OleDbItem's text is changed
                 // for the caller.
-                sql.Text = GetSelectStatement(dto) + sql.Text;
+                sql.Text = GetSelectStatement(orm) + sql.Text;
                 using (OleDbDataReader rd = OleDbAccess.GetReader(sql))
                 {
                     while (rd.Read())
@@ -71,11 +71,11 @@ namespace Soldatix.Framework.Security.DAL.Dao
                         // reused for each row.
                         for (int i = 0; i < rd.FieldCount; i++)
                         {
-                            dto.SetValue(rd.GetName(i), rd.GetValue(i));
+                            orm.SetValue(rd.GetName(i), rd.GetValue(i));
                         }
 
                         TFrameUserInRoleModel model=new TFrameUserInRoleModel();
-                        model=(TFrameUserInRoleModel)dto.FetchValue(model);
+                        model=(TFrameUserInRoleModel)orm.FetchValue(model);
                         models.Add(model);
                     }
                     rd.Close();
