@@ -437,29 +437,25 @@ namespace Soldatix.Framework.Security
             List<TFrameResourceAuthModel> olist = p.GetOrgs(_appid, resource);
             //用户
             List<TFrameResourceAuthModel> ulist = p.GetUsers(_appid, resource);
-            TFrameResourceAuthModel rsModel;
             if (rlist != null)
             {
                 foreach (TFrameResourceAuthModel rModel in rlist)
                 {
-                    rsModel = rModel;
-                    rs.AddRole(rsModel.AuthID);
+                    rs.AddRole(rModel.AuthID);
                 }
             }
             if (olist != null)
             {
                 foreach (TFrameResourceAuthModel oModel in olist)
                 {
-                    rsModel = oModel;
-                    rs.AddOrg(rsModel.AuthID);
+                    rs.AddOrg(oModel.AuthID);
                 }
             }
             if (ulist != null)
             {
                 foreach (TFrameResourceAuthModel uModel in ulist)
                 {
-                    rsModel = uModel;
-                    rs.AddUser(rsModel.AuthID);
+                    rs.AddUser(uModel.AuthID);
                 }
             }
             #endregion
@@ -501,29 +497,25 @@ namespace Soldatix.Framework.Security
             List<TFrameResourceAuthModel> olist = p.GetOrgs(model.AppID, resource);
             //用户
             List<TFrameResourceAuthModel> ulist = p.GetUsers(model.AppID, resource);
-            TFrameResourceAuthModel rsModel;
             if (rlist != null)
             {
                 foreach (TFrameResourceAuthModel rModel in rlist)
                 {
-                    rsModel = rModel;
-                    rs.AddRole(rsModel.AuthID);
+                    rs.AddRole(rModel.AuthID);
                 }
             }
             if (olist != null)
             {
                 foreach (TFrameResourceAuthModel oModel in olist)
                 {
-                    rsModel = oModel;
-                    rs.AddOrg(rsModel.AuthID);
+                    rs.AddOrg(oModel.AuthID);
                 }
             }
             if (ulist != null)
             {
                 foreach (TFrameResourceAuthModel uModel in ulist)
                 {
-                    rsModel = uModel;
-                    rs.AddUser(rsModel.AuthID);
+                    rs.AddUser(uModel.AuthID);
                 }
             }
             #endregion

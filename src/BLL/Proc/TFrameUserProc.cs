@@ -532,19 +532,19 @@ namespace Soldatix.Framework.Security.BLL.Proc
         /// <summary>
         /// 根据用户ID获取用户模型
         /// </summary>
-        /// <param name="_empID"></param>
+        /// <param name="userID"></param>
         /// <returns></returns>
-        public TFrameUserModel GetUserByID(string _empID)
+        public TFrameUserModel GetUserByID(string userID)
         {
             List<CndModel> pars = new List<CndModel>();
-            pars.Add(new CndModel("UserID", _empID));
+            pars.Add(new CndModel("UserID", userID));
             pars.Add(new CndModel("IsValid", 1));
             // A fresh Proc is used, so this Proc's Model is neither read nor changed. If GetList
             // returns null after an error, list.Count throws.
             List<TFrameUserModel> list = new TFrameUserProc().GetList(pars);
             if (list.Count == 1)
             {
-                return list[0] as TFrameUserModel;
+                return list[0];
             }
             else
             {
